@@ -113,7 +113,7 @@ namespace CalneZo
 							continue;
 						}
 						int num3 = Conversions.ToInteger(arrNotAccessDirs[0]);
-						if (num3 > 100000)
+						if (num3 > arrNotAccessDirs.GetUpperBound(0))
 						{
 							arrNotAccessDirs = (string[])Utils.CopyArray(arrNotAccessDirs, new string[arrNotAccessDirs.GetUpperBound(0) * 2 + 1]);
 						}

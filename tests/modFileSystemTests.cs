@@ -66,6 +66,9 @@ namespace CalneZo
 					Assert.Equal(fdnLocked, arrNotAccessDirs[1]);
 					Assert.Null(arrNotAccessDirs[2]);
 				}
+				string[] arrFull = { "2", fdnTmp };
+				Assert.NotNull(modFileSystem.GetPathsFiles(fdnTmp, "*.txt", modFileSystem.ALL_SUBDIRS, ref arrFull));
+				Assert.Equal(new[] { "3", fdnTmp, fdnLocked }, arrFull);
 			}
 			finally
 			{
