@@ -161,7 +161,6 @@ namespace CalneZo
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				ProjectData.ClearProjectError();
 				result = new string[]
 				{
@@ -190,7 +189,6 @@ namespace CalneZo
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				fdn += ":::::";
 				ProjectData.ClearProjectError();
 				return;
@@ -225,7 +223,6 @@ namespace CalneZo
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				result = false;
 				ProjectData.ClearProjectError();
 			}
@@ -242,7 +239,6 @@ namespace CalneZo
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				result = false;
 				ProjectData.ClearProjectError();
 			}
@@ -259,7 +255,6 @@ namespace CalneZo
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				result = false;
 				ProjectData.ClearProjectError();
 			}
@@ -277,7 +272,6 @@ namespace CalneZo
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				ProjectData.ClearProjectError();
 				result = null;
 			}
@@ -295,7 +289,6 @@ namespace CalneZo
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				try
 				{
 					string[] array = modFileSystem.MyArrayDirs(fdn);
@@ -306,7 +299,6 @@ namespace CalneZo
 				catch (Exception ex3)
 				{
 					ProjectData.SetProjectError(ex3);
-					Exception ex4 = ex3;
 					ProjectData.ClearProjectError();
 				}
 				ProjectData.ClearProjectError();
@@ -329,7 +321,6 @@ namespace CalneZo
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				result = false;
 				ProjectData.ClearProjectError();
 			}
@@ -347,7 +338,6 @@ namespace CalneZo
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				result = false;
 				ProjectData.ClearProjectError();
 			}
@@ -364,7 +354,6 @@ namespace CalneZo
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				result = "";
 				ProjectData.ClearProjectError();
 			}
@@ -386,7 +375,6 @@ namespace CalneZo
 					catch (Exception ex)
 					{
 						ProjectData.SetProjectError(ex);
-						Exception ex2 = ex;
 						iNumberOfVersion = 0;
 						result = ffnWithNumbVer;
 						ProjectData.ClearProjectError();
