@@ -155,8 +155,7 @@ namespace CalneZo
 			string[] result;
 			try
 			{
-				string[] array = modFileSystem.DirectoryGetDirectories(fdn, "*", oSearchOpt);
-				result = array;
+				result = modFileSystem.DirectoryGetDirectories(fdn, "*", oSearchOpt);
 			}
 			catch (Exception ex)
 			{
@@ -266,8 +265,7 @@ namespace CalneZo
 			string[] result;
 			try
 			{
-				string[] array = Directory.GetFiles(fdn, sFilesSearchPatern, oSearchOpt);
-				result = array;
+				result = Directory.GetFiles(fdn, sFilesSearchPatern, oSearchOpt);
 			}
 			catch (Exception ex)
 			{
@@ -283,16 +281,14 @@ namespace CalneZo
 			string[] result;
 			try
 			{
-				string[] array = Directory.GetDirectories(fdn, sDirsSearchPatern, oSearchOpt);
-				result = array;
+				result = Directory.GetDirectories(fdn, sDirsSearchPatern, oSearchOpt);
 			}
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
 				try
 				{
-					string[] array = modFileSystem.MyArrayDirs(fdn);
-					result = array;
+					result = modFileSystem.MyArrayDirs(fdn);
 					ProjectData.ClearProjectError();
 					return result;
 				}
