@@ -94,57 +94,57 @@ namespace CalneZo
 		{
 			string[] result;
 			string[] arrTmpDirs = modFileSystem.GetPathsDirs(fdn, oDirSearchOpt);
-			string[] array = new string[1000001];
+			string[] arrFiles = new string[1000001];
 			checked
 			{
-				int num = -1;
+				int iLastFile = -1;
 				string[] array2 = arrTmpDirs;
 				int i = 0;
 				while (i < array2.Length)
 				{
-					string fdn2 = array2[i];
+					string fdnTmp = array2[i];
 					i++;
-					if (LikeOperator.LikeString(fdn2, "*:::::", CompareMethod.Binary))
+					if (LikeOperator.LikeString(fdnTmp, "*:::::", CompareMethod.Binary))
 					{
-						string text = fdn2.Replace(":::::", "");
-						int num2 = Array.IndexOf<string>(arrNotAccessDirs, text);
-						if (num2 > 0 && arrNotAccessDirs[num2].Equals(text))
+						string fdnNotAccess = fdnTmp.Replace(":::::", "");
+						int iFound = Array.IndexOf<string>(arrNotAccessDirs, fdnNotAccess);
+						if (iFound > 0 && arrNotAccessDirs[iFound].Equals(fdnNotAccess))
 						{
 							continue;
 						}
-						int num3 = Conversions.ToInteger(arrNotAccessDirs[0]);
-						if (num3 > arrNotAccessDirs.GetUpperBound(0))
+						int iNextFree = Conversions.ToInteger(arrNotAccessDirs[0]);
+						if (iNextFree > arrNotAccessDirs.GetUpperBound(0))
 						{
 							arrNotAccessDirs = (string[])Utils.CopyArray(arrNotAccessDirs, new string[arrNotAccessDirs.GetUpperBound(0) * 2 + 1]);
 						}
-						arrNotAccessDirs[num3] = text;
-						arrNotAccessDirs[0] = Conversions.ToString(num3 + 1);
+						arrNotAccessDirs[iNextFree] = fdnNotAccess;
+						arrNotAccessDirs[0] = Conversions.ToString(iNextFree + 1);
 					}
 					else
 					{
-						string[] array3 = modFileSystem.DirectoryGetFiles(fdn2, sFileSearchPatern, SearchOption.TopDirectoryOnly);
-						if (array3 != null)
+						string[] arrDirFiles = modFileSystem.DirectoryGetFiles(fdnTmp, sFileSearchPatern, SearchOption.TopDirectoryOnly);
+						if (arrDirFiles != null)
 						{
-							if (array3.Length != 0)
+							if (arrDirFiles.Length != 0)
 							{
-								int upperBound = array3.GetUpperBound(0);
+								int upperBound = arrDirFiles.GetUpperBound(0);
 								for (int j = 0; j <= upperBound; j++)
 								{
-									num++;
-									array[num] = array3[j];
+									iLastFile++;
+									arrFiles[iLastFile] = arrDirFiles[j];
 								}
 							}
 						}
 					}
 				}
-				if (num == -1)
+				if (iLastFile == -1)
 				{
 					result = null;
 				}
 				else
 				{
-					array = (string[])Utils.CopyArray(array, new string[num + 1]);
-					result = array;
+					arrFiles = (string[])Utils.CopyArray(arrFiles, new string[iLastFile + 1]);
+					result = arrFiles;
 				}
 				return result;
 			}
@@ -171,11 +171,11 @@ namespace CalneZo
 
 		private static string[] MyArrayDirs(string fdn)
 		{
-			string[] array = new string[1000001];
+			string[] arrDirs = new string[1000001];
 			int i = 0;
-			array[i] = fdn;
-			modFileSystem.ArrayDirectories(ref fdn, ref array, ref i);
-			return (string[])Utils.CopyArray(array, new string[checked(i + 1)]);
+			arrDirs[i] = fdn;
+			modFileSystem.ArrayDirectories(ref fdn, ref arrDirs, ref i);
+			return (string[])Utils.CopyArray(arrDirs, new string[checked(i + 1)]);
 		}
 
 		private static void ArrayDirectories(ref string fdn, ref string[] arrDirs, ref int i)
@@ -199,11 +199,11 @@ namespace CalneZo
 					string[] array = directories;
 					for (int j = 0; j < array.Length; j++)
 					{
-						string text = array[j];
+						string fdnSub = array[j];
 						checked
 						{
 							i++;
-							arrDirs[i] = text;
+							arrDirs[i] = fdnSub;
 							modFileSystem.ArrayDirectories(ref arrDirs[i], ref arrDirs, ref i);
 						}
 					}
@@ -361,12 +361,12 @@ namespace CalneZo
 			string result;
 			checked
 			{
-				int num = ffnWithNumbVer.LastIndexOf('.');
-				if (LikeOperator.LikeString(ffnWithNumbVer.Substring(num + 1), "*#*", CompareMethod.Binary))
+				int iLastPoint = ffnWithNumbVer.LastIndexOf('.');
+				if (LikeOperator.LikeString(ffnWithNumbVer.Substring(iLastPoint + 1), "*#*", CompareMethod.Binary))
 				{
 					try
 					{
-						iNumberOfVersion = Conversions.ToInteger(ffnWithNumbVer.Substring(num + 1));
+						iNumberOfVersion = Conversions.ToInteger(ffnWithNumbVer.Substring(iLastPoint + 1));
 					}
 					catch (Exception ex)
 					{
@@ -376,7 +376,7 @@ namespace CalneZo
 						ProjectData.ClearProjectError();
 						return result;
 					}
-					result = ffnWithNumbVer.Substring(0, num);
+					result = ffnWithNumbVer.Substring(0, iLastPoint);
 				}
 				else
 				{
