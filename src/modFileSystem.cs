@@ -163,7 +163,7 @@ namespace CalneZo
 				ProjectData.ClearProjectError();
 				result = new string[]
 				{
-		fdn
+					fdn
 				};
 			}
 			return result;
@@ -300,7 +300,7 @@ namespace CalneZo
 				ProjectData.ClearProjectError();
 				result = new string[]
 				{
-		fdn
+					fdn
 				};
 			}
 			return result;
