@@ -2,7 +2,7 @@ using System;
 
 namespace CalneZo
 {
-	// Runs one job of modFileSystem a command and prints what the module returns.
+	// Runs the modFileSystem job that the command names and prints what the module returns.
 	internal static class Program
 	{
 		private const string USAGE = "usage: files DIR [PATTERN] [top] | dirs DIR [top] | exists PATH | write FILE [LINE...] | time FILE | delete FILE | version NAME";
